@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DMUIHomeRateUsBtn : MonoBehaviour {
+    public void OnClick() {
+        DMSoundManager.Instance.PlaySoundUIClickNormal();
+        UniRate.Instance.RateIfNetworkAvailable();
+    }
+}
