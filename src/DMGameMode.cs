@@ -1,0 +1,5 @@
+public enum DMGameMode {
+    None,
+    Home,
+    Play
+}

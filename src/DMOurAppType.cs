@@ -1,0 +1,5 @@
+public enum DMOurAppType {
+    BrainScore,
+    PrisonBreak,
+    SnakePlane
+}
