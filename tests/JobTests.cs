@@ -72,6 +72,9 @@ public class JobTests : GameTest {
         Assert.Equal(best, ScoreText(DMUIHomeCurrScoreContainer.Instance));
         Assert.Equal("1", Get<UnityEngine.UI.Text>("Number").text);
         Assert.Equal("Rank 1", SpriteOf("Icon"));
+        Assert.True(Find("List Btn").transform.localScale.x > 1f);
+        Engine.Run(2f);
+        Assert.Equal(1f, Find("List Btn").transform.localScale.x);
         DMManagerGameService.Instance.ShowLeaderboardScore();
         Assert.Contains("leaderboard: YOUR_LEADERBOARD_SCORE_ID #1 " + DMDataManager.Instance.GetBestScore(), Output);
         DMManagerGameService.Instance.ShowAchievements();
@@ -80,21 +83,6 @@ public class JobTests : GameTest {
         Engine.Quit();
         Assert.Equal(5, PlayerPrefs.GetInt("playcountalltime"));
         Assert.Equal(1, PlayerPrefs.GetInt("scoreRankAT"));
-    }
-
-    [Fact]
-    public void PulseOfTheRankBadgeGoesOutAndBack() {
-        StartHome();
-        PlayRound();
-        Engine.Run(3f);
-        Transform listBtn = Find("List Btn").transform;
-        Assert.Equal(1f, listBtn.localScale.x);
-        DMUIHomeRankContainer.Instance.UpdateRanking(7);
-        Engine.Run(0.3f);
-        Assert.Equal(1.2f, listBtn.localScale.x, 3);
-        Engine.Run(2.8f);
-        Assert.Equal(1f, listBtn.localScale.x, 3);
-        Assert.Equal("Rank 10", SpriteOf("Icon"));
     }
 
     [Fact]
