@@ -4,7 +4,7 @@ using UnityEngine;
 /// </summary>
 public class DMADHeyzap : DMADFrame {
 
-	void Start () {
+	void Awake () {
 		Heyzap.HeyzapAds.Start ("YOUR_HEYZAP_PUBLISHER_ID", 0);
 
 		// Hide, failed and click all end in DidClose, so the interstitial manager never stays

@@ -103,6 +103,7 @@ public class DMTDPlaySnakeContainer : MonoBehaviour {
     public void UserSitDown() {
         if (isBeingRetreated) {
             LeanTween.cancel(gameObject);
+            isBeingRetreated = false;
             DoAttack();
         }
     }

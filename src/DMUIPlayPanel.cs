@@ -43,6 +43,7 @@ public class DMUIPlayPanel : MonoBehaviour {
     }
 
     public void StartPlayMode() {
+        LeanTween.cancel(gameObject);
         gameObject.SetActive(true);
         // The score is reset to 0 before the panel fades in, so last round's score never flashes.
         DMUIPlayScoreContainer.Instance.StartPlayMode();

@@ -9,7 +9,7 @@ using Xunit;
 public class JobTests : GameTest {
     [Fact]
     public void StartShowsBannerPlaysBgmAndRunsTheSplashIntoHome() {
-        Assert.Contains("ad: banner shown at the bottom", Output);
+        Assert.StartsWith("ads: started" + System.Environment.NewLine + "ad: banner shown at the bottom", Output);
         Assert.Contains("sound: BGM (loop) at volume 1", Output);
         Engine.Run(2.9f);
         Assert.Equal(DMGameMode.None, Mode);
