@@ -33,11 +33,9 @@ public class DMUIHomePanel : MonoBehaviour {
 
     public void StartHomeMode() {
         gameObject.SetActive(true);
-        const float delay = 0.3f;
-        const float duration = 0.3f;
         // The fade-in waits 0.3 seconds, the length of the play panel's fade-out, so the two
         // panels do not overlap.
-        LeanTween.value(gameObject, 0f, 1f, duration).setDelay(delay).setOnUpdate((float value) => {
+        LeanTween.value(gameObject, 0f, 1f, DMGameManager.GameModeChangeDuration).setDelay(DMGameManager.GameModeChangeDuration).setOnUpdate((float value) => {
             canvasGroup.alpha = value;
         });
 
@@ -56,8 +54,7 @@ public class DMUIHomePanel : MonoBehaviour {
     /// The panel is disabled only after the fade, so it stays visible while fading out.
     /// </summary>
     public void StartPlayMode() {
-        const float duration = 0.3f;
-        LeanTween.value(gameObject, 1f, 0f, duration).setOnUpdate((float value) => {
+        LeanTween.value(gameObject, 1f, 0f, DMGameManager.GameModeChangeDuration).setOnUpdate((float value) => {
             canvasGroup.alpha = value;
         }).setOnComplete(() => {
             gameObject.SetActive(false);

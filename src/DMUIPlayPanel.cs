@@ -34,8 +34,7 @@ public class DMUIPlayPanel : MonoBehaviour {
     /// Disabling waits for the fade-out, so the panel is still active while its alpha falls.
     /// </summary>
     public void StartHomeMode() {
-        const float duration = 0.3f;
-        LeanTween.value(gameObject, 1f, 0f, duration).setOnUpdate((float value) => {
+        LeanTween.value(gameObject, 1f, 0f, DMGameManager.GameModeChangeDuration).setOnUpdate((float value) => {
             canvasGroup.alpha = value;
         }).setOnComplete(() => {
             gameObject.SetActive(false);
@@ -47,9 +46,7 @@ public class DMUIPlayPanel : MonoBehaviour {
         gameObject.SetActive(true);
         // The score is reset to 0 before the panel fades in, so last round's score never flashes.
         DMUIPlayScoreContainer.Instance.StartPlayMode();
-        const float delay = 0.3f;
-        const float duration = 0.3f;
-        LeanTween.value(gameObject, 0f, 1f, duration).setDelay(delay).setOnUpdate((float value) => {
+        LeanTween.value(gameObject, 0f, 1f, DMGameManager.GameModeChangeDuration).setDelay(DMGameManager.GameModeChangeDuration).setOnUpdate((float value) => {
             canvasGroup.alpha = value;
         });
     }

@@ -85,7 +85,7 @@ public class DMUIRankingPanel : MonoBehaviour
         // Blocks input while the 0.3 second fade runs. The blocker is hidden again on complete.
         DMUIScreenBlockBtn.Instance.ShowTransparent();
         
-        LeanTween.value(0.0f, 1.0f, 0.3f)
+        LeanTween.value(0.0f, 1.0f, DMGameManager.UIFadeDuration)
             .setEase(LeanTweenType.easeInQuad)
             .setOnUpdate((float value) => {
                 canvasGroup.alpha = value;
@@ -108,7 +108,7 @@ public class DMUIRankingPanel : MonoBehaviour
         {
             DMUIScreenBlockBtn.Instance.ShowTransparent();
             
-            LeanTween.value(1.0f, 0.0f, 0.3f)
+            LeanTween.value(1.0f, 0.0f, DMGameManager.UIFadeDuration)
                 .setEase(LeanTweenType.easeInQuad)
                 .setOnUpdate((float value) => {
                     canvasGroup.alpha = value;

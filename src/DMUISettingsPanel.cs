@@ -57,7 +57,7 @@ public class DMUISettingsPanel : MonoBehaviour
         
         DMUIScreenBlockBtn.Instance.ShowTransparent();
         
-        LeanTween.value(0.0f, 1.0f, 0.3f)
+        LeanTween.value(0.0f, 1.0f, DMGameManager.UIFadeDuration)
             .setEase(LeanTweenType.easeInQuad)
             .setOnUpdate((float value) => {
                 canvasGroup.alpha = value;
@@ -80,7 +80,7 @@ public class DMUISettingsPanel : MonoBehaviour
         {
             DMUIScreenBlockBtn.Instance.ShowTransparent();
             
-            LeanTween.value(1.0f, 0.0f, 0.3f)
+            LeanTween.value(1.0f, 0.0f, DMGameManager.UIFadeDuration)
                 .setEase(LeanTweenType.easeInQuad)
                 .setOnUpdate((float value) => {
                     canvasGroup.alpha = value;
