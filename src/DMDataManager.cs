@@ -47,7 +47,7 @@ public class DMDataManager : MonoBehaviour {
 	}
 
 	// score
-	private CodeStage.AntiCheat.ObscuredTypes.ObscuredLong currScoreObscured = 0L;
+	private ObscuredLong currScoreObscured = 0L;
 
 	private ObscuredLong bestScoreObscured = 0L;
 	private const string strBestScoreObscured = "best_score";
