@@ -23,8 +23,8 @@ public class DMUIHomeMenuContainer : MonoBehaviour {
     }
 
     public void Create() {
-        // With the no-ads purchase the menu is moved down 153.6 units, into the space kept for the
-        // banner.
+        // With the no-ads purchase the menu is moved down 8% of the screen size (153.6 units), into the
+        // space kept for the banner.
         if (DMDataManager.Instance.HasBuyIAPNOADS()) {
             MoveToBannerAdPos();
         }
@@ -33,6 +33,6 @@ public class DMUIHomeMenuContainer : MonoBehaviour {
     public void MoveToBannerAdPos() {
         // Offset is relative to the current position, so each call moves the menu down again; x is
         // forced to 0.
-        transform.localPosition = new Vector3(0, transform.localPosition.y - 153.59999f, 0);
+        transform.localPosition = new Vector3(0, transform.localPosition.y - DMGameManager.ScreenSize * 0.08f, 0);
     }
 }
